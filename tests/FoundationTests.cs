@@ -148,13 +148,18 @@ public class FoundationTests
         using var listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:18080/clear/");
         listener.Start();
-        var request = listener.GetContextAsync();
         m.StartCoroutine(m.StageClear());
-        Assert.Same(request, await Task.WhenAny(request, Task.Delay(10000)));
-        var context = await request;
-        Assert.Equal("POST", context.Request.HttpMethod);
-        Assert.Equal("stage=4", new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd());
-        context.Response.Close();
+        // A clear posted by an earlier run may still arrive first: read until this stage's post.
+        string body = null;
+        while (body != "stage=4")
+        {
+            var request = listener.GetContextAsync();
+            Assert.Same(request, await Task.WhenAny(request, Task.Delay(10000)));
+            var context = await request;
+            Assert.Equal("POST", context.Request.HttpMethod);
+            body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            context.Response.Close();
+        }
         Player.Step(1.5f);
         Assert.Equal("Clear", PlayerPrefs.GetString("ステージ04"));
         Assert.Equal("Stage05", SceneManager.requested);
