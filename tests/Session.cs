@@ -40,5 +40,14 @@ sealed class Session
     public string Text => M.ui.tool.bottom.text_frame.GetComponent<UILabel>().text;
     public string Up => M.up_screen.now_up;
 
-    public static string Repeat(string line, int times) => string.Join(" / ", Enumerable.Repeat(line, times));
+    // Button b pressed counts[b] times, each press written as format with {0} for b.
+    public static string Presses(string format, params int[] counts) =>
+        string.Join(" / ", counts.SelectMany((n, b) => Enumerable.Repeat(string.Format(format, b), n)));
+
+    // The stage's clear: saved, and the next stage loaded.
+    public void AssertCleared(int stage)
+    {
+        Assert.Equal("Clear", PlayerPrefs.GetString($"ステージ{stage:00}"));
+        Assert.Contains($"loaded Stage{stage + 1:00}", All);
+    }
 }

@@ -18,8 +18,7 @@ public class Stage01Tests
         s.Do("BackBtnAction / ItemSelect item_keySt01 / OnUpLanternSt01 / wait 1.2 / OnUpLanternSt01");
         Assert.Contains("up: Up_ClearFace | text: ステージ01セリフ 21", s.Do("OnMaskSt01"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ01"));
-        Assert.Contains("loaded Stage02", s.All);
+        s.AssertCleared(1);
     }
 
     [Fact]

@@ -10,13 +10,7 @@ public class Stage02Tests
         "OnItemStick / BackBtnAction / OnCandyAreaSt02 / OnUpCandyArea 1 / CandyTweenFinish / OnItemCandy / BackBtnAction / BackBtnAction / OnUpItemCandy / BackBtnAction"
         + " / OnCottonMachineSt02 / OnUpCottonMachine / OnUpCottonMachine / wait 1 / ItemSelect item_candy2 / OnUpCottonCandyIn / ItemSelect item_stick / OnMachineStick";
 
-    static string Panel(params int[] presses)
-    {
-        var lines = new System.Collections.Generic.List<string>();
-        for (int b = 0; b < presses.Length; b++)
-            for (int i = 0; i < presses[b]; i++) lines.Add($"InputSt02.OnBtn {b} / InputSt02.ReleaseBtn {b}");
-        return string.Join(" / ", lines);
-    }
+    static string Panel(params int[] counts) => Session.Presses("InputSt02.OnBtn {0} / InputSt02.ReleaseBtn {0}", counts);
 
     [Fact]
     public void PlaysThroughToTheClear()
@@ -43,8 +37,7 @@ public class Stage02Tests
         Assert.Contains("text: ステージ02セリフ 23", s.Do("BackBtnAction / OnScr03MoveSt02 / BackBtnAction / ItemSelect item_cottoncandy / OnScr03MoveSt02"));
         Assert.Contains("text: ステージ02セリフ 26", s.Do("BackBtnAction"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ02"));
-        Assert.Contains("loaded Stage03", s.All);
+        s.AssertCleared(2);
     }
 
     [Fact]

@@ -27,7 +27,7 @@ public class Stage03Tests
         s.Do("BackBtnAction");
         Assert.True(AudioController.IsPlaying("water"));
         s.Do("BackBtnAction / OnBoardDirt / wait 2 / BackBtnAction / OnbucketSt03 / OnUpBucketTopSt03");
-        s.Do(Session.Repeat("InputSt03.OnBtn 0", 6), Session.Repeat("InputSt03.OnBtn 1", 2), Session.Repeat("InputSt03.OnBtn 2", 6), Session.Repeat("InputSt03.OnBtn 3", 5), "wait 3");
+        s.Do(Session.Presses("InputSt03.OnBtn {0}", 6, 2, 6, 5), "wait 3");
         Assert.Equal("Up_Bucket", s.Up);
         s.Do("OnItemBalloon / BackBtnAction / BackBtnAction / OnBoySt03 / BackBtnAction");
         Assert.True(s.Holds("item_toothpick"));
@@ -36,8 +36,7 @@ public class Stage03Tests
         Assert.Contains("up: Up_ClearMask | text: ステージ03セリフ 44", s.Do("BackBtnAction / OnClearMask / wait 2 / BallAnimaFinished"));
         Assert.Contains("text: ステージ03セリフ 46", s.Do("BackBtnAction"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ03"));
-        Assert.Contains("loaded Stage04", s.All);
+        s.AssertCleared(3);
     }
 
     [Fact]

@@ -28,13 +28,11 @@ public class Stage04Tests
         s.Do("BackBtnAction / ItemSelect item_driver / OnUpTakoyakiPlate");
         Assert.False(m.up_takoyakiscrew.activeSelf);
         Assert.Contains("up: Up_TakoyakiPlateUnder ", s.Do("OnUpTakoyakiPlate / OnUpTakoyakiPlate"));
-        var presses = new[] { 4, 7, 8, 3 }.SelectMany((n, b) => Enumerable.Repeat($"SpeakerSt04.OnBtn {b} / wait 0.2", n));
-        Assert.Contains("text: ステージ04セリフ 56", s.Do("BackBtnAction / OnSpeakerMachine / " + string.Join(" / ", presses) + " / wait 1.5"));
+        Assert.Contains("text: ステージ04セリフ 56", s.Do("BackBtnAction / OnSpeakerMachine", Session.Presses("SpeakerSt04.OnBtn {0} / wait 0.2", 4, 7, 8, 3), "wait 1.5"));
         Assert.True(AudioController.IsPlaying("speaker"));
         Assert.Contains("text: ステージ04セリフ 60", s.Do("BackBtnAction"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ04"));
-        Assert.Contains("loaded Stage05", s.All);
+        s.AssertCleared(4);
     }
 
     [Fact]

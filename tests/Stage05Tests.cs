@@ -27,8 +27,7 @@ public class Stage05Tests
         Assert.False(s.Holds("item_rc"));
         Assert.Contains("text: ステージ05セリフ 37", s.Do("BackBtnAction"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ05"));
-        Assert.Contains("loaded Stage06", s.All);
+        s.AssertCleared(5);
     }
 
     [Fact]

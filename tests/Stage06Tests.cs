@@ -30,12 +30,10 @@ public class Stage06Tests
         Assert.False(s.Holds("item_drumstick"));
         Assert.Contains("up: item_fan ", s.Do("BackBtnAction"));
         s.Do("BackBtnAction / OnScr07MoveSt06 / OnUpDoorLockSt06");
-        var dials = new[] { 2, 1, 4, 3 }.SelectMany((n, b) => Enumerable.Repeat($"LockInputSt06.OnBtn {b}", n));
-        Assert.Contains("text: ステージ06セリフ 35", s.Do(dials.ToArray()));
+        Assert.Contains("text: ステージ06セリフ 35", s.Do(Session.Presses("LockInputSt06.OnBtn {0}", 2, 1, 4, 3)));
         Assert.Contains("text: ステージ06セリフ 37", s.Do("BackBtnAction / wait 1"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ06"));
-        Assert.Contains("loaded Stage07", s.All);
+        s.AssertCleared(6);
     }
 
     [Fact]

@@ -28,8 +28,7 @@ public class Stage07Tests
         Assert.Contains("up: Up_ClearMaskSt07 | text: ステージ07セリフ 63", s.Do("BackBtnAction"));
         Assert.Contains("text: ステージ07セリフ 65", s.Do("BackBtnAction"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ07"));
-        Assert.Contains("loaded Stage08", s.All);
+        s.AssertCleared(7);
     }
 
     [Fact]

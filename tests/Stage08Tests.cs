@@ -4,8 +4,7 @@ using Xunit;
 
 public class Stage08Tests
 {
-    static string Keypad(params int[] digits) =>
-        string.Join(" / ", digits.SelectMany((n, b) => Enumerable.Repeat($"InputSt08.OnBtn {b}", n)));
+    static string Keypad(params int[] digits) => Session.Presses("InputSt08.OnBtn {0}", digits);
 
     [Fact]
     public void PlaysThroughToTheClear()
@@ -34,8 +33,7 @@ public class Stage08Tests
         Assert.Contains("text: ステージ08セリフ 21", s.Do("OnDoor / OnDoorTenkey", Keypad(9, 3, 3, 1, 3)));
         Assert.Contains("text: ステージ08セリフ 23", s.Do("BackBtnAction / wait 1"));
         s.Do("BackBtnAction / wait 2");
-        Assert.Equal("Clear", PlayerPrefs.GetString("ステージ08"));
-        Assert.Contains("loaded Stage09", s.All);
+        s.AssertCleared(8);
     }
 
     [Fact]

@@ -10,7 +10,7 @@ public class Stage09Tests
         + " / ItemSelect item_mask_B / OnUpWall 0 / ItemSelect item_mask_D / OnUpWall 1 / ItemSelect item_mask_A / OnUpWall 2"
         + " / ItemSelect item_mask_C / OnUpWall 3 / BackBtnAction";
 
-    static readonly string Dials = string.Join(" / ", new[] { 3, 8, 1 }.SelectMany((n, b) => Enumerable.Repeat($"InputSt09.OnBtn {b}", n)));
+    static readonly string Dials = Session.Presses("InputSt09.OnBtn {0}", 3, 8, 1);
 
     [Fact]
     public void PlaysThroughToTheNormalEnding()
