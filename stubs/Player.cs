@@ -35,10 +35,8 @@ namespace StandIn
         static double now;
         static int frame;
 
-        public static Component Root { get; private set; }
+        static Component Root { get; set; }
         public static IReadOnlyList<Component> Components => components;
-
-        public static T Load<T>() where T : Component => (T)Load(typeof(T));
 
         // Drops the previous scene and builds a blank one for the root type; PlayerPrefs stay.
         public static Component Load(Type rootType)
