@@ -67,7 +67,6 @@ namespace UnityEngine
     {
         internal GameObject owner;
         public string name => owner.name;
-        public GameObject gameObject => owner;
         public Vector3 position { get; set; }
         public Transform parent { get; set; }
         public Vector3 forward => new Vector3(0, 0, 1);
@@ -100,7 +99,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5;
 
         // Orthographic: the screen's height spans twice orthographicSize world units around the camera.
