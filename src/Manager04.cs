@@ -153,6 +153,7 @@ public class Manager04 : GameManager
         up_takopick.SetActive(false);
         TextShow("ステージ04セリフ",44);
         ui.tool.action.obj.SetActive(true);
+        screen.blocker.SetActive(false);
         isgirlpick = true;
     }
 
@@ -242,7 +243,8 @@ public class Manager04 : GameManager
 
     public void OnTakoyakiAreaSt04()
     {
-        up_takoyakiplate.SetActive(false);
+        up_takoyakiplate.SetActive(!isplateout);
+        UpscreenShow("Up_TakoyakiPlate","upscreen",true);
     }
 
     /// <summary>

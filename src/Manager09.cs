@@ -299,13 +299,14 @@ public class Manager09 : GameManager {
         indoorman.SetActive(false);
         fesoutman.SetActive(true);
 
-        // Without the saved keys, control returns here. On the true route the collection piece is
-        // given instead, and the screen stays blocked behind its dialogue.
+        // Control returns here. On the true route the collection piece is given as well, with its
+        // dialogue.
         if (!istrue) {
             screen.blocker.SetActive(false);
             ui.tool.move.obj.SetActive(true);
         } else {
             //トゥルーエンドへの道
+            screen.blocker.SetActive(false);
 
             ItemGet("item_collection_piece");
 

@@ -6,7 +6,7 @@ public class Stage04Tests
 {
     const string ToTheGrill =
         "OnItemSandPick / BackBtnAction / OnHoseSt04 / OnUpHoseSt04 / ItemSelect item_pick_sand / OnUpHoseSt04 / BackBtnAction / BackBtnAction"
-        + " / OnItemBowl / BackBtnAction / OnUpTakoyakiPlate / ItemSelect item_takoyaki_bowl";
+        + " / OnItemBowl / BackBtnAction / OnTakoyakiAreaSt04 / OnUpTakoyakiPlate / ItemSelect item_takoyaki_bowl";
     const string PourAll = "TakoyakiSt04.OnTako 0 / TakoyakiSt04.OnTako 1 / TakoyakiSt04.OnTako 2 / TakoyakiSt04.OnTako 3";
 
     [Fact]
@@ -14,20 +14,26 @@ public class Stage04Tests
     {
         var s = new Session(4);
         var m = (Manager04)s.M;
-        Assert.Contains("text: ステージ04セリフ 64", s.Do("OnItemSandPick / BackBtnAction / OnUpTakoyakiPlate / TakoyakiSt04.OnTako 0"));
-        s.Do("BackBtnAction / OnHoseSt04 / OnUpHoseSt04 / ItemSelect item_pick_sand / OnUpHoseSt04");
+        Assert.Contains("up: Up_TakoyakiPlate ", s.Do("OnItemSandPick / BackBtnAction / OnTakoyakiAreaSt04"));
+        Assert.True(m.up_takoyakiplate.activeSelf);
+        Assert.Contains("text: ステージ04セリフ 64", s.Do("OnUpTakoyakiPlate / TakoyakiSt04.OnTako 0"));
+        s.Do("BackBtnAction / BackBtnAction / OnHoseSt04 / OnUpHoseSt04 / ItemSelect item_pick_sand / OnUpHoseSt04");
         Assert.Equal(new[] { "item_pick", "item_pick_u" }, m.item.item_state);
-        s.Do("BackBtnAction / BackBtnAction / OnItemBowl / BackBtnAction / OnUpTakoyakiPlate / ItemSelect item_takoyaki_bowl");
+        s.Do("BackBtnAction / BackBtnAction / OnItemBowl / BackBtnAction / OnTakoyakiAreaSt04 / OnUpTakoyakiPlate / ItemSelect item_takoyaki_bowl");
         Assert.Contains("up: item_takoyaki | text: ステージ04セリフ 33 | items: item_takoyaki |",
             s.Do(PourAll, "wait 3.5 / ItemSelect item_pick", PourAll, "wait 2"));
         s.Do("BackBtnAction");
         Assert.Equal("", s.Up);
         Assert.Contains("text: ステージ04セリフ 36", s.Do("PickGirlFinish"));
-        s.Do("BackBtnAction / wait 1 / BackBtnAction / OnTakoyakiBoy / BackBtnAction / ItemSelect item_takoyaki / OnTakoyakiBoy");
+        s.Do("BackBtnAction / wait 1");
+        Assert.False(m.screen.blocker.activeSelf);
+        s.Do("BackBtnAction / OnTakoyakiBoy / BackBtnAction / ItemSelect item_takoyaki / OnTakoyakiBoy");
         Assert.Contains("up: item_driver ", s.Do("BackBtnAction"));
-        s.Do("BackBtnAction / ItemSelect item_driver / OnUpTakoyakiPlate");
+        s.Do("BackBtnAction / OnTakoyakiAreaSt04 / ItemSelect item_driver / OnUpTakoyakiPlate");
         Assert.False(m.up_takoyakiscrew.activeSelf);
-        Assert.Contains("up: Up_TakoyakiPlateUnder ", s.Do("OnUpTakoyakiPlate / OnUpTakoyakiPlate"));
+        s.Do("OnUpTakoyakiPlate / BackBtnAction / OnTakoyakiAreaSt04");
+        Assert.False(m.up_takoyakiplate.activeSelf);
+        Assert.Contains("up: Up_TakoyakiPlateUnder ", s.Do("OnUpTakoyakiPlate"));
         Assert.Contains("text: ステージ04セリフ 56", s.Do("BackBtnAction / OnSpeakerMachine", Session.Presses("SpeakerSt04.OnBtn {0} / wait 0.2", 4, 7, 8, 3), "wait 1.5"));
         Assert.True(AudioController.IsPlaying("speaker"));
         Assert.Contains("text: ステージ04セリフ 60", s.Do("BackBtnAction"));

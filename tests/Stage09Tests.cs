@@ -47,6 +47,7 @@ public class Stage09Tests
         var s = new Session(9, keepPrefs: true);
         s.Do(ToTheMaskEvent, "OnInDoorBox / OnUpInDoorBoxTop", Dials, "BackBtnAction / wait 1.5 / OnItemGirlMask / BackBtnAction / wait 6 / BackBtnAction");
         Assert.Contains("up: item_collection_piece | text: ステージ09セリフ 48", s.Do("BackBtnAction / wait 2"));
+        Assert.False(s.M.screen.blocker.activeSelf);
         Assert.Contains("up: item_collection | text: ステージ09セリフ 58", s.Do("ItemSelect item_collection_piece / OnSanpo / wait 6"));
         Assert.Contains("text: ステージ09セリフ 52", s.Do("BackBtnAction / ItemSelect item_collection / OnLastMan"));
         Assert.Equal("TrueEnd", s.Do("BackBtnAction / wait 2"));
