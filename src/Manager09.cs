@@ -301,12 +301,11 @@ public class Manager09 : GameManager {
 
         // Control returns here. On the true route the collection piece is given as well, with its
         // dialogue.
+        screen.blocker.SetActive(false);
         if (!istrue) {
-            screen.blocker.SetActive(false);
             ui.tool.move.obj.SetActive(true);
         } else {
             //トゥルーエンドへの道
-            screen.blocker.SetActive(false);
 
             ItemGet("item_collection_piece");
 
